@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+public class MoveWithPlayer : MonoBehaviour
+{
+    public Transform target;
+    
+
+    // LateUpdate is called after Update each frame
+    void LateUpdate()
+    {
+        if (target != null)
+        {
+            // Match the player's position
+            transform.position = new Vector3(target.position.x, target.position.y, target.position.z);
+        }
+    }
+}

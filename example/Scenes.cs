@@ -50,6 +50,7 @@ public static class Scenes
         gameManager.scoreText = scoreManager.scoreText = new GameObject("scoreText").AddComponent<TextMeshProUGUI>();
         gameManager.losePopUp = Hidden("losePopUp");
         gameManager.guard = guard;
+        gameManager.scoreManager = scoreManager;
         scoreManager.winConditionLabel = new GameObject("winConditionLabel");
         scoreManager.youwinTable = Hidden("youwinTable");
 

@@ -8,6 +8,7 @@ public class GameManager : MonoBehaviour
     public TextMeshProUGUI scoreText; // Reference to the UI Text element for the score
     public GameObject losePopUp;
     public Guard guard;
+    public ScoreManager scoreManager;
     public int lives = 2;
 
     private int score;
@@ -34,6 +35,7 @@ public class GameManager : MonoBehaviour
     {
         score += points;
         UpdateUI();
+        scoreManager.IncreaseScore(points);
     }
 
     public void LoseLife()

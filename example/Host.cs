@@ -32,7 +32,7 @@ public static class Host
         MonoBehaviour buttons = Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(b => b.GetType().Name.StartsWith("ButtonScript"));
         if (words.Length != 2)
             return Unread(command);
-        if (words[0] == "click" && buttons.GetType().GetMethod(words[1]) is MethodInfo click)
+        if (words[0] == "click" && buttons.GetType().GetMethod(words[1], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly) is MethodInfo click)
             click.Invoke(buttons, null);
         else if (words[0] == "key" && words[1] is "A" or "D" or "Space")
             Input.Press(Enum.Parse<KeyCode>(words[1]));

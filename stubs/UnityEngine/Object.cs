@@ -108,6 +108,8 @@ namespace UnityEngine
         }
     }
 
+    public enum Space { World, Self }
+
     public class Transform : Component
     {
         Vector3 place;
@@ -137,7 +139,9 @@ namespace UnityEngine
         }
 
         public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-        public void Translate(Vector3 translation) => position += translation;
+        // Along the object's own axes unless told the world's.
+        public void Translate(Vector3 translation, Space relativeTo = Space.Self) =>
+            position += relativeTo == Space.World ? translation : rotation * translation;
         public void Rotate(Vector3 eulers) => rotation = rotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z);
     }
 

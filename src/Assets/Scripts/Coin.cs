@@ -8,7 +8,7 @@ public class Coin : MonoBehaviour
     void Update()
     {
         Vector3 moveDirection = transform.TransformDirection(Vector3.back);
-        transform.Translate(moveDirection * moveSpeed * Time.deltaTime);
+        transform.Translate(moveDirection * moveSpeed * Time.deltaTime, Space.World);
 
     }
     void OnTriggerEnter(Collider collider)

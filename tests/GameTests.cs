@@ -65,7 +65,12 @@ public class GameTests
     {
         Play();
         Assert.Contains("popups pause", Host.Do("click openPause"));
+        float z = Player.transform.position.z;
+        Host.Do("wait 1");
+        Assert.Equal(z, Player.transform.position.z);
         Assert.Contains("popups none", Host.Do("click closePause"));
+        Host.Do("wait 1");
+        Assert.InRange(Player.transform.position.z, z + 4, z + 6);
         Assert.EndsWith("music off, icon off", Host.Do("click ToggleMusic"));
         Assert.EndsWith("music on, icon on", Host.Do("click ToggleMusic"));
         Assert.StartsWith("StartMenuScene", Host.Do("click ChangeToStart"));
@@ -172,6 +177,8 @@ public class GameTests
     {
         Play();
         Assert.Contains("popups lose", Host.Do("wait 10"));
+        Host.Do("click openPause");
+        Host.Do("click closePause");
         Assert.Equal(0, Time.timeScale);
     }
 

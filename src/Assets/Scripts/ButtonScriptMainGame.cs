@@ -36,10 +36,12 @@ public class ButtonScriptMainGame : MonoBehaviour
     public void openPause()
     {
         PausePopup.SetActive(true);
+        Time.timeScale = 0f;
     }
     public void closePause()
     {
         PausePopup.SetActive(false);
+        Time.timeScale = GameManager.Instance.losePopUp.activeSelf ? 0f : 1f;
     }
 
     public void ToggleMusic()

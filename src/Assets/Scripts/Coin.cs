@@ -16,7 +16,7 @@ public class Coin : MonoBehaviour
         if (collider.gameObject.CompareTag("Player"))
         {
             GameManager.Instance.AddScore(1);
-            Destroy(gameObject);;
+            Destroy(gameObject);
 
         }
         else if (collider.gameObject.CompareTag("DespawnWall"))

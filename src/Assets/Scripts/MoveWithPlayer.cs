@@ -11,7 +11,7 @@ public class MoveWithPlayer : MonoBehaviour
         if (target != null)
         {
             // Match the player's position
-            transform.position = new Vector3(target.position.x, target.position.y, target.position.z);
+            transform.position = target.position;
         }
     }
 }

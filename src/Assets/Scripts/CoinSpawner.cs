@@ -26,14 +26,14 @@ public class CoinSpawner : MonoBehaviour
             spawnInterval = Random.Range(3, 6);
 
             //random coin spawn location x, y
-            int randx = Random.Range(0, 50);
-            int randy = Random.Range(0, 60);
-            if (randx>0 && randx<=25){
-                if (randy > 0 && randy <= 20)
+            int randy = Random.Range(0, 50);
+            int randx = Random.Range(0, 60);
+            if (randy>0 && randy<=25){
+                if (randx > 0 && randx <= 20)
                 {
                     StartCoroutine(SpawnCoinsCoroutine(0, coin_x_1, transform.position.z));
                 }
-                else if (randy > 20 && randy <= 40)
+                else if (randx > 20 && randx <= 40)
                 {
                     StartCoroutine(SpawnCoinsCoroutine(0, coin_x_2, transform.position.z));
                 }
@@ -44,11 +44,11 @@ public class CoinSpawner : MonoBehaviour
             }
             else
             {
-                if (randy > 0 && randy <= 20)
+                if (randx > 0 && randx <= 20)
                 {
                     StartCoroutine(SpawnCoinsCoroutine(1, coin_x_1, transform.position.z));
                 }
-                else if (randy > 20 && randy <= 40)
+                else if (randx > 20 && randx <= 40)
                 {
                     StartCoroutine(SpawnCoinsCoroutine(1, coin_x_2, transform.position.z));
                 }

@@ -29,7 +29,7 @@ public class ButtonScriptStartScene : MonoBehaviour
     }
 
    
-        public void ToggleMusic()
+    public void ToggleMusic()
     {
         if (isMusicOn)
         {

@@ -10,6 +10,7 @@ public class CameraController : MonoBehaviour
         if (target != null)
         {
             // Update the camera position to follow the player with offset
-            transform.position = target.position + offset;        }
+            transform.position = target.position + offset;
+        }
     }
 }
